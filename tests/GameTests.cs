@@ -41,12 +41,13 @@ public class GameTests
     }
 
     [Fact]
-    public void PlanetsSpawnScaledAroundPlayer()
+    public void PlanetsSpawnScaledAroundPlayerOnePerCell()
     {
-        Game(5);
+        Game(12);
         Transform[] planets = GameObject.FindObjectsOfType<PlanetScript>().Select(p => p.transform).ToArray();
-        Assert.Equal(5, planets.Length);
+        Assert.Equal(12, planets.Length);
         Assert.All(planets, p => Assert.True(Mathf.Abs(p.position.x) <= 200 && Mathf.Abs(p.position.y) <= 200 && p.localScale.x >= 1 && p.localScale.x <= 3));
+        Assert.Equal(12, planets.Select(p => (Mathf.Ceil(p.position.x / 100), Mathf.Ceil(p.position.y / 100))).Distinct().Count());
     }
 
     [Fact]

@@ -72,7 +72,7 @@ public class PlanetSpawnScript : MonoBehaviour
             Vector3 gridCheck = new Vector3(Mathf.Ceil(spawn.x / gridSize), Mathf.Ceil(spawn.y / gridSize), 1);
 
             //Check to make sure a planet hasn't already been added to that spot
-            while (planetSpawns.Contains(spawn))
+            while (planetSpawns.Contains(gridCheck))
             {
                 spawn = new Vector3(UnityEngine.Random.Range(xMin, xMax), UnityEngine.Random.Range(yMin, yMax), 1);
                 gridCheck = new Vector3(Mathf.Ceil(spawn.x / gridSize), Mathf.Ceil(spawn.y / gridSize), 1);
