@@ -93,6 +93,19 @@ public class GameTests
     }
 
     [Fact]
+    public void PlanetBonusMultipliesSidewaysSpeedScore()
+    {
+        PlayerControllerScript player = Game();
+        player.GetComponent<Rigidbody2D>().velocity = new Vector3(100, 0, 0);
+        Editor.Play("- 1");
+        float outside = Score();
+        Planet(16);
+        Editor.Play("- 1");
+        //The planet's pull adds a little speed
+        Assert.Equal(player.PlanetBonus * outside, Score() - outside, 2f);
+    }
+
+    [Fact]
     public void GravityZonesPullTheShipAndAddPlanetBonus()
     {
         PlayerControllerScript player = Game();

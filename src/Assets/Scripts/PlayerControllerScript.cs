@@ -137,9 +137,9 @@ public class PlayerControllerScript : MonoBehaviour
         }
 
         //Adds a per-frame score based on the ship's velocity, boosted by the planet bonus
-        playerScore += (
+        playerScore += ((
             Mathf.Abs(GetComponent<Rigidbody2D>().velocity.x) +
-            Mathf.Abs(GetComponent<Rigidbody2D>().velocity.y)
+            Mathf.Abs(GetComponent<Rigidbody2D>().velocity.y))
             * PlanetBonus) / 10;
 
         //Round the score to the nearest int
